@@ -1,0 +1,330 @@
+namespace Lanrinix.ExcelConnector.OO
+{
+	using System;
+	using System.Collections;
+	using Lanrinix.DynamicLinker;
+
+	using Lanrinix.ExcelConnector.Interfaces;
+
+	internal class WorkSheet:AbstractObjectClass,IWorkSheet
+	{
+		object workSheets;
+		WorkSheets parent;
+		private WorkSheet(object obj):base(obj)
+		{}
+
+		public WorkSheet(object obj,WorkSheets workSheets):this(obj)
+		{
+			parent=workSheets;
+			this.workSheets=parent.Object;
+		}
+
+		public WorkSheets Parent
+		{
+			get
+			{
+				return parent;
+			}
+		}
+
+		public IColumns Columns
+		{
+			get
+			{
+				return new Columns(Object,Object,this);
+			}
+		}
+
+		public IRows Rows
+		{
+			get
+			{
+				return new Rows(Object,Object,this);
+			}
+		}
+
+		public IRange Cells
+		{
+			get
+			{
+				return new Range(Object,this);
+			}
+		}
+
+		public IRange Range
+		{
+			get
+			{
+				return new Range(Object,this);
+			}
+		}
+
+		public void Copy(object before,IWorkSheet workSheet)
+		{
+			// The copy is named name_count and placed at the end, e.g. Sheet1_3 at index 3 when
+			// three sheets exist.
+			string name=(string)DynamicLink.Invoke(Object,"Name",System.Reflection.BindingFlags.GetProperty,null);
+			int count=(int)DynamicLink.Invoke(workSheets,"Count",System.Reflection.BindingFlags.GetProperty,null);
+			DynamicLink.Invoke(workSheets,"copyByName",System.Reflection.BindingFlags.InvokeMethod,new object[]{name,name+"_"+count.ToString(),count});
+			// Only the local parameter is reassigned; the caller does not receive the new sheet.
+			workSheet=new WorkSheet(DynamicLink.Invoke(workSheets,"getByIndex",System.Reflection.BindingFlags.InvokeMethod,new object[]{count}),Parent);
+		}
+
+		/// <summary>
+		/// Past the last sheet this returns a wrapper around null, not null.
+		/// </summary>
+		public IWorkSheet Next 
+		{
+			get
+			{
+				object obj=null;
+				if(Index+1<(int)DynamicLink.Invoke(workSheets,"getCount",System.Reflection.BindingFlags.InvokeMethod,null))
+					obj=DynamicLink.Invoke(workSheets,"getByIndex",System.Reflection.BindingFlags.InvokeMethod,new object[]{Index+1});
+				return new WorkSheet(obj);
+			}
+		}
+
+		/// <summary>
+		/// The sheet position is read from the range address, where UNO gives it as a 16-bit value.
+		/// </summary>
+		public int Index
+		{
+			get
+			{
+				var obj = DynamicLink.Invoke(Object, "getRangeAddress", System.Reflection.BindingFlags.InvokeMethod, null);
+				var obj2 = DynamicLink.Invoke(obj, "Sheet", System.Reflection.BindingFlags.GetProperty, null);
+				return Convert.ToInt32((Int16)obj2);
+			}
+		}
+
+		public string Name
+		{
+			get
+			{
+				return (string)DynamicLink.Invoke(this.Object,"Name",System.Reflection.BindingFlags.GetProperty,null);
+			}
+			set
+			{
+				DynamicLink.Invoke(this.Object,"Name",System.Reflection.BindingFlags.SetProperty,new object[]{value});
+			}
+		}
+
+		public IPageSetup PageSetup
+		{
+		get
+		{
+			Application.NotImplement("PageSetup");
+			return new PageSetup(null);
+		}
+		}
+
+		public IHPagebreaks HPagebreaks
+		{
+		get
+		{
+			Application.NotImplement("HPagebreaks");
+			return new HPagebreaks(null);
+		}
+		}
+
+		public void Delete()
+		{
+			DynamicLink.Invoke(workSheets,"removeByName",System.Reflection.BindingFlags.InvokeMethod,new object[]{Name});
+		}
+
+		public IOutline Outline 
+		{
+			get
+			{
+				Application.NotImplement("Outline");
+				return new Outline(null);
+			}
+		}
+
+		public IHyperlinks Hyperlinks
+		{
+			get
+			{
+				Application.NotImplement("Hyperlinks");
+				return new Hyperlinks(null);
+			}
+		}
+
+		public void Protect()
+		{
+			Application.NotImplement("Protect");
+		}
+
+		public void Protect(string Password)
+		{
+			Application.NotImplement("Protect");
+		}
+
+		public void Select()
+		{
+			Application.NotImplement("Select");
+		}
+
+		public void Activate()
+		{
+			Application.NotImplement("Activate");
+		}
+
+		/// <summary>
+		/// UNO positions are 0-based, so one is added to give an A1-style address such as "A1:C5".
+		/// </summary>
+		private string GetUsedRange
+		{
+			get
+			{
+				var cursor=DynamicLink.InvokeMethod(Object, "createCursor");
+				DynamicLink.InvokeMethod(cursor,"gotoStartOfUsedArea", false);
+				DynamicLink.InvokeMethod(cursor, "gotoEndOfUsedArea", true);
+
+				var rangeAddress = DynamicLink.InvokeMethod(cursor, "getRangeAddress");
+				int startColumn = (int)DynamicLink.InvokeGetProperty(rangeAddress, "StartColumn");
+				int startRow = (int)DynamicLink.InvokeGetProperty(rangeAddress, "StartRow");
+				int endColumn = (int)DynamicLink.InvokeGetProperty(rangeAddress, "EndColumn");
+				int endRow = (int)DynamicLink.InvokeGetProperty(rangeAddress, "EndRow");
+
+				return Strings.MakeAddress(startRow+1, startColumn+1) + ":" + Strings.MakeAddress(endRow+1, endColumn+1);
+			}
+		}
+
+		private bool SelectUsedRange()
+		{
+			string address=this.GetUsedRange;
+			// "A1:A1" is taken as an empty sheet, so nothing is selected and false is returned.
+			if(address!="A1:A1")
+			{
+				DynamicLink.DispatchHelper(Parent.Parent.Object, ".uno:GoToCell", new object[]{DynamicLink.AddPropertyValues("ToPoint", address)});
+				return true;
+			}
+			else
+				return false;
+		}
+
+		/// <summary>
+		/// Exports the selected used area to a temporary HTML file and inserts it into the
+		/// document; false when the sheet is empty.
+		/// </summary>
+		public bool SaveToWord(object Doc)
+		{
+
+			if(this.SelectUsedRange())
+			{
+				// GetTempFileName creates the file at path; only that file is deleted, not the
+				// .htm export.
+				string path=System.IO.Path.GetTempFileName();
+				string file=path+".htm";
+
+				DynamicLink.DispatchHelper(Parent.Parent.Object, ".uno:SaveAs", new object[]{
+					DynamicLink.AddPropertyValues("URL", DynamicLink.PathConverter(file)), 
+					DynamicLink.AddPropertyValues("FilterName", "HTML (StarCalc)"), 
+					DynamicLink.AddPropertyValues("SelectionOnly", true)});
+
+				DynamicLink.Invoke(Doc, "InsertFile", System.Reflection.BindingFlags.InvokeMethod, new object[] {file});
+				System.IO.File.Delete(path);
+				return true;
+			}
+			else
+				return false;
+		}
+
+		public IRange UsedRange 
+		{
+			get
+			{
+				return this.Range [this.GetUsedRange];
+			}
+		}
+	}
+
+	internal class WorkBooks:AbstractObjectClass,IWorkBooks
+	{
+		private Application parent;
+		/// <summary>
+		/// Only documents opened through this object are tracked; index 1 maps to list element 0.
+		/// </summary>
+		private IList workBooksList=new ArrayList();
+		private WorkBooks(object obj):base(obj)
+		{
+		}
+
+		public WorkBooks(object obj,Application application):this(obj)
+		{
+			parent=application;
+		}
+
+		public void SetVisible()
+		{
+			if(workBooksList.Count>0)
+			{
+				for(int i=0;i<workBooksList.Count;i++)
+				{
+					SetVisible(workBooksList[i]);
+				}
+			}
+		}
+
+		public IApplication Parent
+		{
+			get
+			{
+				return parent;
+			}
+		}
+
+		private void SetVisible(object doc)
+		{
+			object controller=DynamicLink.Invoke(doc,"getCurrentController",System.Reflection.BindingFlags.InvokeMethod,null);
+			object frame=DynamicLink.Invoke(controller,"getFrame",System.Reflection.BindingFlags.InvokeMethod,null);
+			object window=DynamicLink.Invoke(frame,"getContainerWindow",System.Reflection.BindingFlags.InvokeMethod,null);
+			// The parent's current Visible flag is applied, so new documents follow the
+			// connector's setting.
+			DynamicLink.Invoke(window,"setVisible",System.Reflection.BindingFlags.InvokeMethod,new object[]{parent.Visible});
+		}
+
+		private WorkBook AddFunc(object[] arg)
+		{
+			object obj=DynamicLink.Invoke(Object,"loadComponentFromUrl",System.Reflection.BindingFlags.InvokeMethod,arg);
+			workBooksList.Add(obj);
+			SetVisible(obj);
+			return new WorkBook(obj,parent);
+		}
+
+		public IWorkBook Add()
+		{
+			// "_blank" opens a new frame; an empty property array gives a plain new spreadsheet.
+			return AddFunc(new object[]{"private:factory/scalc", "_blank", 0, new object[]{}});
+		}
+
+		public IWorkBook Add(string template)
+		{
+			// AsTemplate opens the file as an untitled copy, so the template itself is not
+			// overwritten.
+			return AddFunc(new object[]{Strings.PathConverter(template),"_blank",0,new object[]{DynamicLink.AddPropertyValues("AsTemplate",true)}});
+		}
+
+		public IWorkBook this[int  index]
+		{
+			get
+			{
+				// Valid indices are 1 to Count; others return null rather than throwing.
+				if(index-1<workBooksList.Count && index>0)
+					return new WorkBook(workBooksList[index-1],Parent);
+				else
+					return null;
+		}
+		}
+
+		public int  Count
+		{
+			get
+			{
+				return workBooksList.Count;
+			}
+		}
+	}
+
+}
