@@ -12,7 +12,7 @@ namespace Lanrinix.ExcelConnector.OO
     {
         public NotImplement(string method)
         {
-            ExcelConnector.Application.NotImplement(method);
+            Application.NotImplement(method);
         }
     }
 }

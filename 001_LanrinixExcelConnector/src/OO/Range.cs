@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using System.Collections;
-using Lanrinix.ExcelConnector.Consts;
+using static Lanrinix.ExcelConnector.Consts;
 using Lanrinix.ExcelConnector.Interfaces;
 using Lanrinix.DynamicLinker;
 

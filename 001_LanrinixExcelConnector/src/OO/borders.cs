@@ -32,22 +32,22 @@ namespace Lanrinix.ExcelConnector.OO
 			{
 				switch(index)
 				{
-					case (int)Consts.BordersIndex.xlEdgeLeft:
+					case (int)Consts.BorderType.EdgeLeft:
 						lineType="leftLine";
 						break;
-					case (int)Consts.BordersIndex.xlEdgeTop:
+					case (int)Consts.BorderType.EdgeTop:
 						lineType="topLine";
 						break;
-					case (int)Consts.BordersIndex.xlEdgeBottom:
+					case (int)Consts.BorderType.EdgeBottom:
 						lineType="bottomLine";
 						break;
-					case (int)Consts.BordersIndex.xlEdgeRight:
+					case (int)Consts.BorderType.EdgeRight:
 						lineType="rightLine";
 						break;
-					case (int)Consts.BordersIndex.xlInsideVertical:
+					case (int)Consts.BorderType.InsideVertical:
 						lineType="verticalLine";
 						break;
-					case (int)Consts.BordersIndex.xlInsideHorizontal:
+					case (int)Consts.BorderType.InsideHorizontal:
 						lineType="horizontalLine";
 						break;
 				}
@@ -89,7 +89,7 @@ namespace Lanrinix.ExcelConnector.OO
 				// With no edge chosen yet, the weight goes to all six edges, each via the indexer.
 				if(border==null)
 				{
-					for(int i=(int)Consts.BordersIndex.xlEdgeLeft;i<=(int)Consts.BordersIndex.xlInsideHorizontal;i++)
+					for(int i=(int)Consts.BorderType.EdgeLeft;i<=(int)Consts.BorderType.InsideHorizontal;i++)
 						this[i].Weight=value;
 				}
 				else
@@ -114,7 +114,7 @@ namespace Lanrinix.ExcelConnector.OO
 					value=1;
 				if(border==null)
 				{
-					for(int i=(int)Consts.BordersIndex.xlEdgeLeft;i<=(int)Consts.BordersIndex.xlInsideHorizontal;i++)
+					for(int i=(int)Consts.BorderType.EdgeLeft;i<=(int)Consts.BorderType.InsideHorizontal;i++)
 						this[i].ColorIndex=value;
 				}
 				else
