@@ -33,11 +33,10 @@ namespace Lanrinix.ExcelConnector.MSO
             try
             {
                 string progID = "Excel.Application";
-                Type type = Type.GetTypeFromProgID(progID);
                 if (connectToExisting)
                     this.application = Marshal.GetActiveObject(progID);
                 else
-                    this.application = Activator.CreateInstance(type);
+                    this.application = Microsoft.VisualBasic.Interaction.CreateObject(progID);
                 workBooks = new WorkBooks(DynamicLink.Invoke(application, "Workbooks",
                         BindingFlags.GetProperty), this);
             }
@@ -161,7 +160,8 @@ namespace Lanrinix.ExcelConnector.MSO
             // Releases only the top-level application reference; the workbook collection and other
             // wrappers still hold their own. Calling twice throws because the count is already
             // zero.
-            Marshal.ReleaseComObject(application);
+            if (Marshal.IsComObject(application))
+                Marshal.ReleaseComObject(application);
             // The forced full collection lets finalizers free remaining runtime-callable wrappers
             // so the host process can exit.
             GC.GetTotalMemory(true);
