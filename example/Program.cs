@@ -11,6 +11,10 @@ class Program
         Show("Excel", excel);
         excel.Quit();
         excel.Disconnect();
+
+        var calc = new Lanrinix.ExcelConnector.OO.Application();
+        Show("Calc", calc);
+        calc.Disconnect();
     }
 
     static void Show(string program, IApplication application)
@@ -18,7 +22,13 @@ class Program
         IWorkSheet sheet = application.WorkBooks.Add().WorkSheets[1];
         sheet.Name = "Report";
         sheet.Range[1, 1].Value = "Total";
-        sheet.Range["A2:B3"].Value = new object[,] { { 1.5, 2.5 }, { 3.5, 4.5 } };
+        // A block indexed from 1, as the spreadsheet programs hand it out.
+        var block = (object[,])Array.CreateInstance(typeof(object), new[] { 2, 2 }, new[] { 1, 1 });
+        block[1, 1] = 1.5;
+        block[1, 2] = 2.5;
+        block[2, 1] = 3.5;
+        block[2, 2] = 4.5;
+        sheet.Range["A2:B3"].Value = block;
         sheet.Range[4, 1].FormulaR1C1 = "=SUM(R[-2]C,R[-1]C)";
         sheet.Range[4, 2].RoundValue(3.14159, 2);
 

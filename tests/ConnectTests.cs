@@ -27,8 +27,9 @@ public class ConnectTests
     }
 
     [Fact]
-    public void ExcelNotFoundWhereNoExcelCanBeReached()
+    public void NotFoundWhereNoProgramCanBeReached()
     {
         Assert.Equal("Эксель не найден.", StartAlone("Lanrinix.ExcelConnector.MSO.Application").Message);
+        Assert.Equal("Калькуляция не найдена.", StartAlone("Lanrinix.ExcelConnector.OO.Application").Message);
     }
 }

@@ -263,7 +263,7 @@ public class ExcelTests
         cell.Comment.Text("checked");
         cell.Comment.Visible = true;
         cell.Comment.Shape.TextFrame.AutoSize = true;
-        var comment = Sheet.At(2, 2).Comment;
+        var comment = (Xl.Comment)Sheet.At(2, 2).Note;
         Assert.Equal("checked", comment.Content);
         Assert.True(comment.Visible && comment.Shape.TextFrame.AutoSize);
     }

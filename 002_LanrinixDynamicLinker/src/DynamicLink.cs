@@ -147,10 +147,8 @@ namespace Lanrinix.DynamicLinker
                 // each create an instance.
                 if (serviceManager == null)
                 {
-                    // Passing true makes GetTypeFromProgID throw when the ProgID is not
-                    // registered, instead of returning null.
-                    var typeSM = Type.GetTypeFromProgID("com.sun.star.ServiceManager", true);
-                    serviceManager = Activator.CreateInstance(typeSM);
+                    // CreateObject throws when the ProgID is not registered.
+                    serviceManager = Microsoft.VisualBasic.Interaction.CreateObject("com.sun.star.ServiceManager");
                 }
                 return serviceManager;
             }

@@ -2,10 +2,8 @@
 ' exists, with its workbooks, windows, macro project, publishing and names. Only the members that
 ' the connector's MSO back end calls.
 Imports System.IO
-Imports System.Net
 Imports System.Reflection
 Imports System.Runtime.InteropServices
-Imports System.Text
 
 Namespace Excel
     <ProgId("Excel.Application")>
@@ -189,16 +187,7 @@ Namespace Excel
         Public Property Source As Range
 
         Public Sub Publish(Create As Boolean)
-            Dim html = New StringBuilder("<html><body><table>")
-            For row = Source.R1 To Source.R2
-                html.Append("<tr>")
-                For column = Source.C1 To Source.C2
-                    Dim cell = Source.Sheet.Find(row, column)
-                    html.Append("<td>").Append(WebUtility.HtmlEncode(Convert.ToString(cell?.Value))).Append("</td>")
-                Next
-                html.Append("</tr>")
-            Next
-            File.WriteAllText(Filename, html.Append("</table></body></html>").ToString())
+            File.WriteAllText(Filename, Source.Sheet.Html(Source.R1, Source.C1, Source.R2, Source.C2))
         End Sub
     End Class
 

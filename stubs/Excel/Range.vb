@@ -1,7 +1,6 @@
 ' Excel stand-in: a block of cells on a sheet (also standing for its rows or its columns), the
 ' cells' values and formats, fonts, fills, borders and comments, all in memory. Formulas are stored
 ' as text, not evaluated. Only the members that the connector calls.
-Imports System.Text.RegularExpressions
 
 Namespace Excel
     Public Enum RangeKind
@@ -12,9 +11,7 @@ Namespace Excel
 
     Public Class Range
         Public Sub New(sheet As Worksheet, row1 As Integer, column1 As Integer, row2 As Integer, column2 As Integer, Optional kind As RangeKind = RangeKind.Cells)
-            If row1 < 1 OrElse column1 < 1 OrElse row2 > Worksheet.MaxRow OrElse column2 > Worksheet.MaxColumn OrElse row1 > row2 OrElse column1 > column2 Then
-                Throw New ArgumentException("The range lies outside the sheet")
-            End If
+            Grid.Check(row1, column1, row2, column2)
             Me.Sheet = sheet
             R1 = row1
             C1 = column1
@@ -30,26 +27,6 @@ Namespace Excel
         Public ReadOnly Property C2 As Integer
         Public ReadOnly Property Kind As RangeKind
 
-        ' Reads "A1", "$A$1:$C$3", "2:5" or "B:D" into first row, first column, last row and last
-        ' column; a part without a column spans all columns, one without a row all rows.
-        Private Shared Function Parse(address As String) As Integer()
-            Dim corners = address.ToUpperInvariant().Split(":"c).Select(Function(part) Regex.Match(part, "^\$?([A-Z]{0,3})\$?([0-9]{0,5})$")).ToList()
-            If corners.Count > 2 OrElse corners.Exists(Function(m) Not m.Success OrElse m.Length = 0) Then
-                Throw New ArgumentException("Malformed address " & address)
-            End If
-            Dim first = corners(0), last = corners(corners.Count - 1)
-            Return {RowOf(first, 1), ColumnOf(first, 1), RowOf(last, Worksheet.MaxRow), ColumnOf(last, Worksheet.MaxColumn)}
-        End Function
-
-        Private Shared Function RowOf(corner As Match, fallback As Integer) As Integer
-            Return If(corner.Groups(2).Length = 0, fallback, CInt(corner.Groups(2).Value))
-        End Function
-
-        Private Shared Function ColumnOf(corner As Match, fallback As Integer) As Integer
-            If corner.Groups(1).Length = 0 Then Return fallback
-            Return corner.Groups(1).Value.Aggregate(0, Function(number, letter) number * 26 + AscW(letter) - 64)
-        End Function
-
         Private Shared Function Letters(column As Integer) As String
             Return If(column > 26, Letters((column - 1) \ 26), "") & ChrW(65 + (column - 1) Mod 26)
         End Function
@@ -58,12 +35,6 @@ Namespace Excel
         Private Shared Function Code(value As Object) As Integer
             Dim number = Convert.ToInt64(value)
             Return CInt(If(number > Integer.MaxValue, number - 4294967296L, number))
-        End Function
-
-        ' The written cells inside the range.
-        Friend Function Stored() As List(Of (Row As Integer, Column As Integer, Cell As Cell))
-            Return Sheet.Cells.Select(Function(pair) (Row:=pair.Key \ Worksheet.MaxColumn + 1, Column:=pair.Key Mod Worksheet.MaxColumn + 1, Cell:=pair.Value)).
-                Where(Function(entry) entry.Row >= R1 AndAlso entry.Row <= R2 AndAlso entry.Column >= C1 AndAlso entry.Column <= C2).ToList()
         End Function
 
         Private Sub ForEachCell(action As Action(Of Cell))
@@ -75,17 +46,16 @@ Namespace Excel
         End Sub
 
         Friend Sub SetFormat(name As String, value As Object)
-            ForEachCell(Sub(cell) cell.Format(name) = value)
+            Sheet.SetFormat(R1, C1, R2, C2, name, value)
         End Sub
 
         Friend Function GetFormat(name As String, fallback As Object) As Object
-            Dim cell = Sheet.Find(R1, C1), value As Object = Nothing
-            Return If(cell IsNot Nothing AndAlso cell.Format.TryGetValue(name, value), value, fallback)
+            Return Sheet.GetFormat(R1, C1, name, fallback)
         End Function
 
         ' Whole columns go by column, anything else by row.
         Private Function ByColumn() As Boolean
-            Return Kind = RangeKind.Columns OrElse (Kind = RangeKind.Cells AndAlso R1 = 1 AndAlso R2 = Worksheet.MaxRow)
+            Return Kind = RangeKind.Columns OrElse (Kind = RangeKind.Cells AndAlso R1 = 1 AndAlso R2 = Grid.MaxRow)
         End Function
 
         ' The names under which the range's rows (R5) or columns (C3) keep their sizes, hiding and outline.
@@ -94,32 +64,13 @@ Namespace Excel
             Return Enumerable.Range(R1, R2 - R1 + 1).Select(Function(row) "R" & row).ToList()
         End Function
 
-        ' Moves the cells past the range up (vertical) or left when it is removed, down or right when
-        ' as many cells are inserted before it.
-        Private Sub Move(vertical As Boolean, remove As Boolean)
-            Dim size = If(vertical, R2 - R1 + 1, C2 - C1 + 1), first = If(vertical, R1, C1), last = If(vertical, R2, C2)
-            Dim moved = New Dictionary(Of Integer, Cell)
-            For Each pair In Sheet.Cells
-                Dim row = pair.Key \ Worksheet.MaxColumn + 1, column = pair.Key Mod Worksheet.MaxColumn + 1
-                Dim along = If(vertical, row, column)
-                If If(vertical, column >= C1 AndAlso column <= C2, row >= R1 AndAlso row <= R2) Then
-                    If remove AndAlso along >= first AndAlso along <= last Then Continue For
-                    If remove AndAlso along > last Then along -= size
-                    If Not remove AndAlso along >= first Then along += size
-                End If
-                If vertical Then row = along Else column = along
-                If row <= Worksheet.MaxRow AndAlso column <= Worksheet.MaxColumn Then moved(Worksheet.Key(row, column)) = pair.Value
-            Next
-            Sheet.Cells = moved
-        End Sub
-
         Public ReadOnly Property Range(Cell1 As Object, Optional Cell2 As Object = Nothing) As Range
             Get
                 If TypeOf Cell1 Is Range Then
                     Dim first = CType(Cell1, Range), last = If(TypeOf Cell2 Is Range, CType(Cell2, Range), first)
                     Return New Range(Sheet, Math.Min(first.R1, last.R1), Math.Min(first.C1, last.C1), Math.Max(first.R2, last.R2), Math.Max(first.C2, last.C2))
                 End If
-                Dim corners = Parse(CStr(Cell1))
+                Dim corners = Grid.Parse(CStr(Cell1))
                 Return New Range(Sheet, R1 + corners(0) - 1, C1 + corners(1) - 1, R1 + corners(2) - 1, C1 + corners(3) - 1)
             End Get
         End Property
@@ -138,7 +89,7 @@ Namespace Excel
 
         Public Overloads ReadOnly Property Rows(Index As Object) As Range
             Get
-                Dim corners = If(TypeOf Index Is String, Parse(CStr(Index)), {CInt(Index), 0, CInt(Index), 0})
+                Dim corners = If(TypeOf Index Is String, Grid.Parse(CStr(Index)), {CInt(Index), 0, CInt(Index), 0})
                 Return New Range(Sheet, R1 + corners(0) - 1, C1, R1 + corners(2) - 1, C2, RangeKind.Rows)
             End Get
         End Property
@@ -151,7 +102,7 @@ Namespace Excel
 
         Public Overloads ReadOnly Property Columns(Index As Object) As Range
             Get
-                Dim corners = If(TypeOf Index Is String, Parse(CStr(Index)), {0, CInt(Index), 0, CInt(Index)})
+                Dim corners = If(TypeOf Index Is String, Grid.Parse(CStr(Index)), {0, CInt(Index), 0, CInt(Index)})
                 Return New Range(Sheet, R1, C1 + corners(1) - 1, R2, C1 + corners(3) - 1, RangeKind.Columns)
             End Get
         End Property
@@ -188,7 +139,7 @@ Namespace Excel
             Get
                 If R1 = R2 AndAlso C1 = C2 Then Return Sheet.Find(R1, C1)?.Value
                 Dim values = Array.CreateInstance(GetType(Object), {R2 - R1 + 1, C2 - C1 + 1}, {1, 1})
-                For Each entry In Stored()
+                For Each entry In Sheet.Stored(R1, C1, R2, C2)
                     values.SetValue(entry.Cell.Value, entry.Row - R1 + 1, entry.Column - C1 + 1)
                 Next
                 Return values
@@ -322,16 +273,10 @@ Namespace Excel
 
         ' Columns fit their longest text, rows the most lines of text in them.
         Public Sub AutoFit()
-            Dim texts = Stored().Where(Function(entry) entry.Cell.Value IsNot Nothing).ToList()
             For Each name In LineNames()
-                Dim number = CInt(name.Substring(1))
-                If name(0) = "C"c Then
-                    Dim widths = texts.Where(Function(entry) entry.Column = number).Select(Function(entry) CDbl(Convert.ToString(entry.Cell.Value).Length)).ToList()
-                    If widths.Count > 0 Then Sheet.Lines(name & ".ColumnWidth") = widths.Max()
-                Else
-                    Dim lines = texts.Where(Function(entry) entry.Row = number).Select(Function(entry) Convert.ToString(entry.Cell.Value).Split(ChrW(10)).Length).ToList()
-                    If lines.Count > 0 Then Sheet.Lines(name & ".RowHeight") = 12.75 * lines.Max()
-                End If
+                Dim extent = Sheet.Extent(name(0) = "C"c, CInt(name.Substring(1)))
+                If extent > 0 AndAlso name(0) = "C"c Then Sheet.Lines(name & ".ColumnWidth") = CDbl(extent)
+                If extent > 0 AndAlso name(0) = "R"c Then Sheet.Lines(name & ".RowHeight") = 12.75 * extent
             Next
         End Sub
 
@@ -353,42 +298,36 @@ Namespace Excel
         End Sub
 
         Public Sub Clear()
-            For Each entry In Stored()
-                Sheet.Cells.Remove(Worksheet.Key(entry.Row, entry.Column))
-            Next
+            Sheet.Clear(R1, C1, R2, C2)
         End Sub
 
         Public Sub ClearContents()
-            For Each entry In Stored()
+            For Each entry In Sheet.Stored(R1, C1, R2, C2)
                 entry.Cell.Value = Nothing
             Next
         End Sub
 
-        ' Copies the cells, values and formats, to a block of the same size at the destination's first cell.
         Public Sub Copy(Destination As Object)
-            Dim target = CType(Destination, Range), entries = Stored()
-            Call New Range(target.Sheet, target.R1, target.C1, target.R1 + R2 - R1, target.C1 + C2 - C1).Clear()
-            For Each entry In entries
-                target.Sheet.Cells(Worksheet.Key(entry.Row - R1 + target.R1, entry.Column - C1 + target.C1)) = entry.Cell.Clone()
-            Next
+            Dim target = CType(Destination, Range)
+            Sheet.CopyTo(R1, C1, R2, C2, target.Sheet, target.R1, target.C1)
         End Sub
 
         Public Sub Delete()
-            Move(Not ByColumn(), True)
+            Sheet.Move(R1, C1, R2, C2, Not ByColumn(), True)
         End Sub
 
         ' xlShiftUp -4162, xlShiftToLeft -4159.
         Public Sub Delete(Shift As Object)
-            Move(Code(Shift) = -4162, True)
+            Sheet.Move(R1, C1, R2, C2, Code(Shift) = -4162, True)
         End Sub
 
         Public Sub Insert()
-            Move(Not ByColumn(), False)
+            Sheet.Move(R1, C1, R2, C2, Not ByColumn(), False)
         End Sub
 
         ' xlShiftDown -4121, xlShiftToRight -4161.
         Public Sub Insert(Shift As Object)
-            Move(Code(Shift) = -4121, False)
+            Sheet.Move(R1, C1, R2, C2, Code(Shift) = -4121, False)
         End Sub
 
         Public Sub Sort(Key1 As Object)
@@ -403,8 +342,8 @@ Namespace Excel
             Dim sorted = lines.OrderBy(Function(line) line(keyColumn)?.Value, Comparer(Of Object).Create(Function(a, b) Compare(a, b, sign))).ToList()
             For i = 0 To sorted.Count - 1
                 For j = 0 To C2 - C1
-                    Sheet.Cells.Remove(Worksheet.Key(R1 + i, C1 + j))
-                    If sorted(i)(j) IsNot Nothing Then Sheet.Cells(Worksheet.Key(R1 + i, C1 + j)) = sorted(i)(j)
+                    Sheet.Cells.Remove(Grid.Key(R1 + i, C1 + j))
+                    If sorted(i)(j) IsNot Nothing Then Sheet.Cells(Grid.Key(R1 + i, C1 + j)) = sorted(i)(j)
                 Next
             Next
         End Sub
@@ -418,12 +357,12 @@ Namespace Excel
         End Function
 
         Public Sub AddComment()
-            Sheet.At(R1, C1).Comment = New Comment()
+            Sheet.At(R1, C1).Note = New Comment()
         End Sub
 
         Public ReadOnly Property Comment As Comment
             Get
-                Return Sheet.Find(R1, C1)?.Comment
+                Return CType(Sheet.Find(R1, C1)?.Note, Comment)
             End Get
         End Property
 
@@ -431,20 +370,6 @@ Namespace Excel
             Sheet.Workbook.ActiveSheet = Sheet
             Sheet.Workbook.Application.Selection = Me
         End Sub
-    End Class
-
-    Public Class Cell
-        Public Property Value As Object
-        Public ReadOnly Property Format As New Dictionary(Of String, Object)
-        Public Property Comment As Comment
-
-        Public Function Clone() As Cell
-            Dim copy = New Cell With {.Value = Value, .Comment = Comment}
-            For Each pair In Format
-                copy.Format(pair.Key) = pair.Value
-            Next
-            Return copy
-        End Function
     End Class
 
     ' The font of a range's cells, or of a span of their text (the prefix names which).

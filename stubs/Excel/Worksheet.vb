@@ -1,6 +1,5 @@
 ' Excel stand-in: the sheets of a workbook, a sheet's cells and lines held in memory, and its page
 ' setup, outline, page breaks and hyperlinks. Only the members that the connector calls.
-Imports System.Reflection
 
 Namespace Excel
     Public Class Sheets
@@ -55,8 +54,7 @@ Namespace Excel
     End Class
 
     Public Class Worksheet
-        Public Const MaxRow As Integer = 65536
-        Public Const MaxColumn As Integer = 256
+        Inherits Grid
         Private _name As String
 
         Public Sub New(workbook As Workbook, name As String)
@@ -68,9 +66,6 @@ Namespace Excel
         Public ReadOnly Property Workbook As Workbook
         ' The whole sheet as one range, through which Range, Rows and Columns are reached.
         Public ReadOnly Property All As Range
-        ' Cells that were written, keyed by position; row and column lines' widths, heights, hiding and outline levels.
-        Public Property Cells As New Dictionary(Of Integer, Cell)
-        Public ReadOnly Property Lines As New Dictionary(Of String, Object)
         Public Property [Protected] As Boolean
         Public Property Password As String
         Public Property AutoOutlined As Boolean
@@ -78,30 +73,6 @@ Namespace Excel
         Public ReadOnly Property Outline As New Outline
         Public ReadOnly Property HPagebreaks As New HPagebreaks
         Public ReadOnly Property Hyperlinks As New Hyperlinks
-
-        Public Shared Function Key(row As Integer, column As Integer) As Integer
-            Return (row - 1) * MaxColumn + column - 1
-        End Function
-
-        Public Function Find(row As Integer, column As Integer) As Cell
-            Dim cell As Cell = Nothing
-            Cells.TryGetValue(Key(row, column), cell)
-            Return cell
-        End Function
-
-        Public Function At(row As Integer, column As Integer) As Cell
-            Dim cell = Find(row, column)
-            If cell Is Nothing Then
-                cell = New Cell()
-                Cells(Key(row, column)) = cell
-            End If
-            Return cell
-        End Function
-
-        Public Function Line(name As String, fallback As Object) As Object
-            Dim value As Object = Nothing
-            Return If(Lines.TryGetValue(name, value), value, fallback)
-        End Function
 
         Public Property Name As String
             Get
@@ -145,13 +116,11 @@ Namespace Excel
             End Get
         End Property
 
-        ' The block from the first to the last written cell; A1 on an empty sheet.
+        ' The block from the first to the last cell with content; A1 on an empty sheet.
         Public ReadOnly Property UsedRange As Range
             Get
-                If Cells.Count = 0 Then Return All.Range("A1", Missing.Value)
-                Dim rowNumbers = Cells.Keys.Select(Function(k) k \ MaxColumn + 1).ToList()
-                Dim columnNumbers = Cells.Keys.Select(Function(k) k Mod MaxColumn + 1).ToList()
-                Return New Range(Me, rowNumbers.Min(), columnNumbers.Min(), rowNumbers.Max(), columnNumbers.Max())
+                Dim used = If(UsedArea(), {1, 1, 1, 1})
+                Return New Range(Me, used(0), used(1), used(2), used(3))
             End Get
         End Property
 

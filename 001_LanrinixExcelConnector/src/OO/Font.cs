@@ -115,7 +115,6 @@ namespace Lanrinix.ExcelConnector.OO
                 {
                     Int16 underline;
                     if (value) underline = (Int16)1; else underline = (Int16)0;
-                    underline = (Int16)0;
                     DynamicLink.Invoke(Object, "charUnderline", BindingFlags.SetProperty, underline);
                 }
                 else

@@ -77,7 +77,7 @@ namespace Lanrinix.ExcelConnector.OO
 				// UNO range addresses are zero-based; the added 1 gives the one-based numbering
 				// used through IRange.
 				object address = DynamicLink.Invoke(Object, "getRangeAddress", BindingFlags.InvokeMethod, null);
-				return (uint)DynamicLink.Invoke(address, "StartRow", BindingFlags.GetProperty, null) + 1;
+				return (uint)(int)DynamicLink.Invoke(address, "StartRow", BindingFlags.GetProperty, null) + 1;
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace Lanrinix.ExcelConnector.OO
 			get
 			{
 				object address = DynamicLink.Invoke(Object, "getRangeAddress", BindingFlags.InvokeMethod, null);
-				return (uint)DynamicLink.Invoke(address, "StartColumn", BindingFlags.GetProperty, null) + 1;
+				return (uint)(int)DynamicLink.Invoke(address, "StartColumn", BindingFlags.GetProperty, null) + 1;
 			}
 		}
 
@@ -530,15 +530,15 @@ namespace Lanrinix.ExcelConnector.OO
 		public void Delete(DeleteShift deleteShift)
 		{
 			// Any value other than Up or Left is passed through as its raw number.
-			uint shift = (uint)deleteShift;
+			int shift = (int)deleteShift;
 
 			switch (deleteShift)
 			{
 				case DeleteShift.Up:
-					shift = (uint)DynamicLink.GetEnumValue("com.sun.star.sheet.CellDeleteMode", "UP");
+					shift = (int)DynamicLink.GetEnumValue("com.sun.star.sheet.CellDeleteMode", "UP");
 					break;
 				case DeleteShift.Left:
-					shift = (uint)DynamicLink.GetEnumValue("com.sun.star.sheet.CellDeleteMode", "LEFT");
+					shift = (int)DynamicLink.GetEnumValue("com.sun.star.sheet.CellDeleteMode", "LEFT");
 					break;
 			}
 			object range = DynamicLink.Invoke(Object, "getRangeAddress", BindingFlags.InvokeMethod);
@@ -613,15 +613,15 @@ namespace Lanrinix.ExcelConnector.OO
 		public void Insert(InsertShift insertShift)
 		{
 			// Any value other than Right or Down is passed through as its raw number.
-			uint shift = (uint)insertShift;
+			int shift = (int)insertShift;
 
 			switch (insertShift)
 			{
 				case InsertShift.Right:
-					shift = (uint)DynamicLink.GetEnumValue("com.sun.star.sheet.CellInsertMode", "RIGHT");
+					shift = (int)DynamicLink.GetEnumValue("com.sun.star.sheet.CellInsertMode", "RIGHT");
 					break;
 				case InsertShift.Down:
-					shift = (uint)DynamicLink.GetEnumValue("com.sun.star.sheet.CellInsertMode", "DOWN");
+					shift = (int)DynamicLink.GetEnumValue("com.sun.star.sheet.CellInsertMode", "DOWN");
 					break;
 			}
 			object range = DynamicLink.Invoke(Object, "getRangeAddress", BindingFlags.InvokeMethod);

@@ -93,7 +93,7 @@ namespace Lanrinix.ExcelConnector.OO
         {
             Interfaces.IRows rows = range.Rows;
             for (int i = 0; i < rows.Count; i++)
-                Copy(rows[range.Top + i]);
+                Copy(rows[(int)range.Top + i]);
         }
 
 

@@ -20,8 +20,7 @@ namespace Lanrinix.ExcelConnector.OO
 		{
 			try
 			{
-				Type serviceManagerType=Type.GetTypeFromProgID("com.sun.star.ServiceManager",true);
-				DynamicLink.ServiceManager=Activator.CreateInstance(serviceManagerType);
+				DynamicLink.ServiceManager=Microsoft.VisualBasic.Interaction.CreateObject("com.sun.star.ServiceManager");
 				excelApplication=DynamicLink.Invoke(DynamicLink.ServiceManager,"createinstance",System.Reflection.BindingFlags.InvokeMethod,new object[]{"com.sun.star.frame.Desktop"});
 				workBooks=new WorkBooks(excelApplication,this);
 				visible=true;
@@ -126,7 +125,8 @@ namespace Lanrinix.ExcelConnector.OO
 		/// </summary>
 		public void Dispose()
 		{
-			Marshal.ReleaseComObject(excelApplication);
+			if(Marshal.IsComObject(excelApplication))
+				Marshal.ReleaseComObject(excelApplication);
 			GC.GetTotalMemory(true);
 			GC.Collect(0);
 		}

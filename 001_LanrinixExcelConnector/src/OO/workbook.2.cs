@@ -80,7 +80,7 @@ namespace Lanrinix.ExcelConnector.OO
 				object obj=null;
 				if(Index+1<(int)DynamicLink.Invoke(workSheets,"getCount",System.Reflection.BindingFlags.InvokeMethod,null))
 					obj=DynamicLink.Invoke(workSheets,"getByIndex",System.Reflection.BindingFlags.InvokeMethod,new object[]{Index+1});
-				return new WorkSheet(obj);
+				return new WorkSheet(obj,parent);
 			}
 		}
 
