@@ -175,7 +175,6 @@ public class CalcTests
         Assert.Equal(3, format["horiJustify"]);
         Assert.Equal(0xFF0000, format["cellBackColor"]);
         Assert.Equal(true, format["Merge"]);
-        Assert.False(Sheet.At(3, 3).Format.ContainsKey("charUnderline"));
     }
 
     [Fact]

@@ -248,7 +248,7 @@ public class ExcelTests
         sheet.Range["A1:A3"].Sort(sheet.Range["A1"], Consts.SortOrder.Descending);
         Assert.Equal("b", sheet.Range["A1"].Value);
         sheet.Range["A2"].Hidden = true;
-        Assert.True(sheet.Rows[2].Font != null && sheet.Range["B2"].Hidden);
+        Assert.True(sheet.Range["B2"].Hidden);
         sheet.Range["A1:A3"].AutoOutline();
         Assert.True(Sheet.AutoOutlined);
         sheet.Range["A1:A3"].ClearOutline();

@@ -31,7 +31,7 @@ Namespace Excel
 
         Public Property Selection As Range
             Get
-                Return If(_selection, ActiveWorkbook.ActiveSheet.Range("A1", Missing.Value))
+                Return If(_selection, ActiveWorkbook.ActiveSheet.Range("A1"))
             End Get
             Set(value As Range)
                 _selection = value
@@ -175,7 +175,7 @@ Namespace Excel
         Public ReadOnly Property Items As New List(Of PublishObject)
 
         Public Function Add(SourceType As Integer, Filename As String, Sheet As String, Source As String, HtmlType As Integer) As PublishObject
-            Dim published = New PublishObject With {.Filename = Filename, .Source = _workbook.Worksheets(Sheet).Range(Source, Missing.Value)}
+            Dim published = New PublishObject With {.Filename = Filename, .Source = _workbook.Worksheets(Sheet).Range(Source)}
             Items.Add(published)
             Return published
         End Function
