@@ -138,9 +138,7 @@ Namespace Excel
 
         Public Sub Copy(Before As Object, After As Object)
             Dim copied = New Worksheet(Workbook, Name & " (2)")
-            For Each pair In Cells
-                copied.Cells(pair.Key) = pair.Value.Clone()
-            Next
+            CopyTo(1, 1, MaxRow, MaxColumn, copied, 1, 1)
             Workbook.Worksheets.Place(copied, Before, After)
         End Sub
 
