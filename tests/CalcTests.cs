@@ -134,6 +134,8 @@ public class CalcTests
             Array.ConvertAll(new[] { 1, 2, 3, 4, 5 }, column => sheet.Range[1, column].Value));
         sheet.Range["A1:B2"].Value = Block(2, 2, null, 2.0, "three", 4.0);
         Assert.Equal(new object[] { 2.5, 2.0, "three", 4.0 }, new object[] { Sheet.Find(1, 1).Value, Sheet.Find(1, 2).Value, Sheet.Find(2, 1).Value, Sheet.Find(2, 2).Value });
+        sheet.Range["A3:B3"].Value = Block(1, 2, "five", 6.0);
+        Assert.Equal(6.0, sheet.Range["B3"].Value);
     }
 
     [Fact]
@@ -141,6 +143,8 @@ public class CalcTests
     {
         sheet.Range[3, 1].FormulaR1C1 = "=SUM(R[-2]C,R1C[1])";
         Assert.Equal("=SUM(A1;B1)", sheet.Range["A3"].Value);
+        sheet.Range["B4"].FormulaR1C1 = "=R[-1]C[-1]";
+        Assert.Equal("=A3", sheet.Range["B4"].Value);
         sheet.Range[3, 2].RoundValue(3.5, 2);
         Assert.Equal("=ROUND(3.5;2)", sheet.Range[3, 2].Value);
     }
@@ -235,6 +239,8 @@ public class CalcTests
         Assert.Equal("three\nlines", sheet.Range["C3"].Value);
         sheet.Columns[1].Insert();
         Assert.Equal("three\nlines", sheet.Range["D3"].Value);
+        sheet.Rows["2:3"].ClearContents();
+        Assert.Equal("", sheet.Range["D3"].Value);
     }
 
     [Fact]

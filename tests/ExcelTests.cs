@@ -153,6 +153,9 @@ public class ExcelTests
         range.Interior.ColorIndex = 6;
         range.Interior.Pattern = Consts.Pattern.PatternGray50;
         range.Borders[(int)Consts.BorderType.EdgeTop].Weight = Consts.Weight.Thick;
+        var borders = sheet.Range["D4"].Borders;
+        borders[(int)Consts.BorderType.EdgeLeft].Weight = Consts.Weight.Thin;
+        borders[(int)Consts.BorderType.EdgeRight].Weight = Consts.Weight.Thin;
         range.Borders.LineStyle = Consts.LineStyle.Dot;
         range.Borders.ColorIndex = 3;
         range.BorderAround(Consts.LineStyle.Double);
@@ -163,7 +166,8 @@ public class ExcelTests
         range.RowHeight = 30;
 
         Assert.True(range.WrapText && range.Font.Bold && range.Font.Italic && range.Font.Underline && range.Font.Superscript);
-        Assert.False(range.Font.Subscript);
+        Assert.False(range.Font.Subscript || sheet.Range["D4"].Font.Underline);
+        Assert.Equal(Consts.Weight.Thin, Sheet.At(4, 4).Format["Borders(10).Weight"]);
         Assert.Equal(14, range.Font.Size);
         Assert.Equal("Courier", range.Font.Name);
         Assert.Equal(Consts.TextOrientation.Upward, range.Orientation);
@@ -300,11 +304,10 @@ public class ExcelTests
     [Fact]
     public void RunMacroLoadsTheScriptAndRunsTestWithTheGivenArguments()
     {
+        app.ActiveWorkbook.RunMacro("Sub Test(a)\nEnd Sub", 3);
         app.ActiveWorkbook.RunMacro("Sub Test(a, b)\nEnd Sub", 1, "two");
-        var module = Excel.ActiveWorkbook.VBProject.Components.Single();
-        Assert.Equal("TestModule", module.Name);
-        Assert.Equal("Sub Test(a, b)\nEnd Sub", module.Code);
-        Assert.Equal("Test", Excel.RunName);
+        Assert.Empty(Excel.ActiveWorkbook.VBProject.Components);
+        Assert.Equal("TestModule.Test", Excel.RunName);
         Assert.Equal(new object[] { 1, "two" }, Excel.RunArguments);
     }
 

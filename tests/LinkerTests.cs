@@ -83,6 +83,8 @@ public class LinkerTests
     {
         Assert.Equal("=C4+D1", Consts.ConvertR1C1("=R[-1]C+R1C[1]", 4, 2));
         Assert.Equal("=ROUND(B2,2)", Consts.ConvertR1C1("=ROUND(RC,2)", 1, 1));
+        Assert.Equal("=YEAR(A2)+ROW()", Consts.ConvertR1C1("=YEAR(RC[-1])+ROW()", 1, 1));
+        Assert.Equal("=B2&\" R\"", Consts.ConvertR1C1("=RC&\" R\"", 1, 1));
     }
 
     [Fact]

@@ -4,6 +4,7 @@
 Imports System.IO
 Imports System.Reflection
 Imports System.Runtime.InteropServices
+Imports System.Text.RegularExpressions
 
 Namespace Excel
     <ProgId("Excel.Application")>
@@ -19,7 +20,7 @@ Namespace Excel
         Public Property ScreenUpdating As Boolean = True
         Public Property DisplayAlerts As Boolean = True
         Public Property ActiveWorkbook As Workbook
-        ' The macro that Run was last asked for, and the arguments that were not omitted.
+        ' The macro that Run last ran (Module.Macro), and the arguments that were not omitted.
         Public Property RunName As String
         Public Property RunArguments As Object()
 
@@ -43,8 +44,12 @@ Namespace Excel
             ActiveWorkbook = Nothing
         End Sub
 
+        ' As Excel, runs only a macro that a module of an open workbook declares.
         Public Function Run(Macro As Object, ParamArray Args() As Object) As Object
-            RunName = CStr(Macro)
+            Dim modules = Workbooks.Items.SelectMany(Function(book) book.VBProject.Components)
+            Dim holder = modules.FirstOrDefault(Function(component) Regex.IsMatch(component.Code, "\bSub " & CStr(Macro) & "\b"))
+            If holder Is Nothing Then Throw New COMException("Cannot run the macro '" & CStr(Macro) & "'.")
+            RunName = holder.Name & "." & CStr(Macro)
             RunArguments = Array.FindAll(Args, Function(arg) Not TypeOf arg Is Missing)
             Return Nothing
         End Function
@@ -143,15 +148,38 @@ Namespace Excel
         End Property
 
         Public Function Add(ComponentType As Integer) As VBComponent
-            Dim component = New VBComponent With {.Type = ComponentType}
+            Dim component = New VBComponent(Me) With {.Type = ComponentType}
             Components.Add(component)
             Return component
         End Function
+
+        Public Sub Remove(Component As VBComponent)
+            Components.Remove(Component)
+        End Sub
     End Class
 
     Public Class VBComponent
+        Private ReadOnly _project As VBProject
+        Private _name As String
+
+        Public Sub New(project As VBProject)
+            _project = project
+        End Sub
+
         Public Property Type As Integer
+
+        ' As in Excel, a module's name is unique in its project.
         Public Property Name As String
+            Get
+                Return _name
+            End Get
+            Set(value As String)
+                If _project.Components.Exists(Function(other) other IsNot Me AndAlso other.Name = value) Then
+                    Throw New ArgumentException("Name conflicts with an existing module: " & value)
+                End If
+                _name = value
+            End Set
+        End Property
         Public Property Code As String = ""
 
         Public ReadOnly Property CodeModule As VBComponent

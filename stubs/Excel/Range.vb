@@ -115,15 +115,15 @@ Namespace Excel
             End Get
         End Property
 
-        Public ReadOnly Property Row As UInteger
+        Public ReadOnly Property Row As Integer
             Get
-                Return CUInt(R1)
+                Return R1
             End Get
         End Property
 
-        Public ReadOnly Property Column As UInteger
+        Public ReadOnly Property Column As Integer
             Get
-                Return CUInt(C1)
+                Return C1
             End Get
         End Property
 
@@ -184,10 +184,10 @@ Namespace Excel
             End Set
         End Property
 
-        ' Unset, it reads as xlHorizontal, in the unsigned form that the connector converts.
+        ' Read back as Excel's signed constant or angle; unset, it reads as xlHorizontal (-4128).
         Public Property Orientation As Object
             Get
-                Return GetFormat("Orientation", CUInt(4294963168L))
+                Return Code(GetFormat("Orientation", -4128))
             End Get
             Set(value As Object)
                 SetFormat("Orientation", value)
@@ -417,12 +417,14 @@ Namespace Excel
             End Set
         End Property
 
-        Public Property Underline As Boolean
+        ' Takes True or False and answers with the style: xlUnderlineStyleSingle 2 or
+        ' xlUnderlineStyleNone -4142.
+        Public Property Underline As Object
             Get
-                Return CBool(_range.GetFormat(_prefix & "Underline", False))
+                Return CInt(_range.GetFormat(_prefix & "Underline", -4142))
             End Get
-            Set(value As Boolean)
-                _range.SetFormat(_prefix & "Underline", value)
+            Set(value As Object)
+                _range.SetFormat(_prefix & "Underline", If(CBool(value), 2, -4142))
             End Set
         End Property
 
@@ -480,9 +482,9 @@ Namespace Excel
         End Property
     End Class
 
-    ' The borders of a range: all its edges (7 to 12), or the one that Item picks.
-    Public Class Borders
-        Private ReadOnly _range As Range, _edges As Integer()
+    ' One border of a range, or (as Borders) all its edges (7 to 12).
+    Public Class Border
+        Protected ReadOnly _range As Range, _edges As Integer()
 
         Public Sub New(range As Range, edges As Integer())
             _range = range
@@ -494,12 +496,6 @@ Namespace Excel
                 _range.SetFormat("Borders(" & edge & ")." & name, value)
             Next
         End Sub
-
-        Default Public ReadOnly Property Item(Index As Integer) As Borders
-            Get
-                Return New Borders(_range, {Index})
-            End Get
-        End Property
 
         Public WriteOnly Property LineStyle As Object
             Set(value As Object)
@@ -517,6 +513,21 @@ Namespace Excel
             Set(value As Object)
                 SetEdges("ColorIndex", value)
             End Set
+        End Property
+    End Class
+
+    ' Item picks one border, which has no Item of its own.
+    Public Class Borders
+        Inherits Border
+
+        Public Sub New(range As Range, edges As Integer())
+            MyBase.New(range, edges)
+        End Sub
+
+        Default Public ReadOnly Property Item(Index As Integer) As Border
+            Get
+                Return New Border(_range, {Index})
+            End Get
         End Property
     End Class
 

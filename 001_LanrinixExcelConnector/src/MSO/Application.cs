@@ -157,9 +157,10 @@ namespace Lanrinix.ExcelConnector.MSO
         /// </summary>
         public void Dispose()
         {
-            // Releases only the top-level application reference; the workbook collection and other
-            // wrappers still hold their own. Calling twice throws because the count is already
-            // zero.
+            // Releases the application and workbook collection references; other wrappers still
+            // hold their own. Calling twice throws because the count is already zero.
+            if (Marshal.IsComObject(workBooks.Object))
+                Marshal.ReleaseComObject(workBooks.Object);
             if (Marshal.IsComObject(application))
                 Marshal.ReleaseComObject(application);
             // The forced full collection lets finalizers free remaining runtime-callable wrappers

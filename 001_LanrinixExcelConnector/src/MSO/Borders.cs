@@ -16,13 +16,11 @@ namespace Lanrinix.ExcelConnector.MSO
 
         public Interfaces.IBorders this[int index]
         {
-            // Indexing replaces this wrapper's object with the single border and returns the same
-            // instance. After b[i], the wrapper no longer refers to the whole collection, and a
-            // second index applies to the border.
+            // Indexing returns a new wrapper around the single border, so this one keeps the whole
+            // collection for a second index.
             get
             {
-                Object = DynamicLink.Invoke(Object, "Item", BindingFlags.GetProperty, index);
-                return this;
+                return new Borders(DynamicLink.Invoke(Object, "Item", BindingFlags.GetProperty, index));
             }
         }
 
@@ -43,8 +41,7 @@ namespace Lanrinix.ExcelConnector.MSO
         }
 
         /// <summary>
-        /// Applies to whichever object the wrapper currently holds, the collection or a single
-        /// border.
+        /// Applies to whichever object the wrapper holds, the collection or a single border.
         /// </summary>
         public int ColorIndex
         {

@@ -62,9 +62,9 @@ namespace Lanrinix.ExcelConnector.MSO
         {
             get
             {
-                // The getter needs a boxed bool. A numeric underline style from the application
-                // would make this cast throw.
-                return (bool)DynamicLink.Invoke(Object, "Underline", BindingFlags.GetProperty, null);
+                // The application answers with an underline style; xlUnderlineStyleNone (-4142)
+                // means no underline.
+                return Convert.ToInt32(DynamicLink.Invoke(Object, "Underline", BindingFlags.GetProperty, null)) != -4142;
             }
             set
             {

@@ -67,21 +67,21 @@ namespace Lanrinix.ExcelConnector.MSO
         }
 
         /// <summary>
-        /// Returns the row number of the first cell of the range; the cast requires the host to
-        /// return a value that unboxes to uint, otherwise it throws.
+        /// Returns the row number of the first cell of the range, which the host gives as a signed
+        /// integer.
         /// </summary>
         public uint Top
         {
-            get { return (uint)DynamicLink.Invoke(this.Object, "Row", BindingFlags.GetProperty); }
+            get { return Convert.ToUInt32(DynamicLink.Invoke(this.Object, "Row", BindingFlags.GetProperty)); }
         }
 
         /// <summary>
-        /// Returns the column number of the first cell; same unboxing rule as Top.
+        /// Returns the column number of the first cell; converted as Top.
         /// </summary>
         public uint Left
         {
             get { 
-                return (uint)DynamicLink.Invoke(this.Object,"Column",BindingFlags.GetProperty);
+                return Convert.ToUInt32(DynamicLink.Invoke(this.Object,"Column",BindingFlags.GetProperty));
             }
         }
 
@@ -431,14 +431,15 @@ namespace Lanrinix.ExcelConnector.MSO
         }
 
         /// <summary>
-        /// Converted through uint, so a negative angle from the host throws an overflow exception.
+        /// The host gives a signed constant or angle; its bits are kept, as in the enum's unchecked
+        /// values, so -4128 reads as Horizontal.
         /// </summary>
         public Consts.TextOrientation Orientation
         {
             get
             {
-                return (Consts.TextOrientation)
-                    Convert.ToUInt32(DynamicLink.Invoke(Object, "Orientation", BindingFlags.GetProperty));
+                return (Consts.TextOrientation)unchecked((uint)
+                    Convert.ToInt32(DynamicLink.Invoke(Object, "Orientation", BindingFlags.GetProperty)));
             }
             set { DynamicLink.Invoke(Object, "Orientation", BindingFlags.SetProperty, value); }
         }

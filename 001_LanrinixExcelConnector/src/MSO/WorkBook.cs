@@ -60,8 +60,9 @@ namespace Lanrinix.ExcelConnector.MSO
 
         /// <summary>
         /// Adds a new module to the workbook's VBA project, loads Script into it and then calls
-        /// Application.Run with the entry name "Test". Script must define a procedure of that name.
-        /// Access to the VBA project has to be allowed in the host, or the VBProject call fails.
+        /// Application.Run with the entry name "Test", then removes the module again. Script must
+        /// define a procedure of that name. Access to the VBA project has to be allowed in the
+        /// host, or the VBProject call fails.
         /// </summary>
         public void RunMacro(String Script, params Object[] par)
         {
@@ -81,8 +82,16 @@ namespace Lanrinix.ExcelConnector.MSO
             par.CopyTo(pars, 1);
             pars[0] = "Test";
             // Run is called on the application, not the workbook, so parent must be the MSO
-            // Application for the cast to yield an object.
-            DynamicLink.Invoke((parent as Application).Object, "Run", BindingFlags.InvokeMethod, pars);
+            // Application for the cast to yield an object. The module goes afterwards, so that
+            // the next call can name its own one "TestModule".
+            try
+            {
+                DynamicLink.Invoke((parent as Application).Object, "Run", BindingFlags.InvokeMethod, pars);
+            }
+            finally
+            {
+                DynamicLink.Invoke(vbComponents, "Remove", BindingFlags.InvokeMethod, new Object[]{vbComponent});
+            }
         }
 
     }

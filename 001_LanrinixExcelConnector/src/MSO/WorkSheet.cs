@@ -128,26 +128,30 @@ namespace Lanrinix.ExcelConnector.MSO
         //文件另存为 Word
         public bool SaveToWord(object Doc)
         {
-            // Returns false when the used range is exactly A1, treating the sheet as empty even
-            // when A1 holds data.
+            // Returns false when the used range is exactly A1 and A1 is empty.
             string ausedRange = GetUsedRange;
-            if (ausedRange != "$A$1")
+            if (ausedRange != "$A$1" || Range[1, 1].Value != null)
             {
                 // GetTempFileName creates an empty file, so both it and the .htm file derived from
-                // it are deleted afterward.
+                // it are deleted afterward, also when Publish or InsertFile throws.
                 string file1 = System.IO.Path.GetTempFileName();
                 string file = file1 + ".htm";
-                object PubObj = DynamicLink.Invoke(workBook.Object, "PublishObjects", BindingFlags.GetProperty, null);
-                // The value 4 selects the publish source type for a range, with the used-range
-                // address as the source and 0 as the HTML type.
-                object Obj = DynamicLink.Invoke(PubObj, "Add", BindingFlags.InvokeMethod, 4,
-                    (object)(file), (object)Name, ausedRange, 0);
-                DynamicLink.Invoke(Obj, "Publish", BindingFlags.InvokeMethod, true);
-                // Doc must be a Word document or selection object exposing InsertFile. If Publish
-                // or InsertFile throws, the temp files are left behind.
-                DynamicLink.Invoke(Doc, "InsertFile", BindingFlags.InvokeMethod, file);
-                File.Delete(file);
-                File.Delete(file1);
+                try
+                {
+                    object PubObj = DynamicLink.Invoke(workBook.Object, "PublishObjects", BindingFlags.GetProperty, null);
+                    // The value 4 selects the publish source type for a range, with the used-range
+                    // address as the source and 0 as the HTML type.
+                    object Obj = DynamicLink.Invoke(PubObj, "Add", BindingFlags.InvokeMethod, 4,
+                        (object)(file), (object)Name, ausedRange, 0);
+                    DynamicLink.Invoke(Obj, "Publish", BindingFlags.InvokeMethod, true);
+                    // Doc must be a Word document or selection object exposing InsertFile.
+                    DynamicLink.Invoke(Doc, "InsertFile", BindingFlags.InvokeMethod, file);
+                }
+                finally
+                {
+                    File.Delete(file);
+                    File.Delete(file1);
+                }
                 return true;
             }
             else

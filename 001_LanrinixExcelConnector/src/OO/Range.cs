@@ -92,8 +92,7 @@ namespace Lanrinix.ExcelConnector.OO
 
 		/// <summary>
 		/// Copies a one-based object[,] into the zero-based row lists returned by getDataArray, so
-		/// value[1,1] lands in row 0, column 0. Null entries leave the existing cell content, and a
-		/// data array with a single row is returned unchanged.
+		/// value[1,1] lands in row 0, column 0. Null entries leave the existing cell content.
 		/// </summary>
 		private object FillArrayValue(object value, object dataarray)
 		{
@@ -102,7 +101,7 @@ namespace Lanrinix.ExcelConnector.OO
 			int c = Columns.Count;
 			int r = Rows.Count;
 			IList IDataArray = (IList)dataarray;
-			if (IDataArray.Count > 1)
+			if (IDataArray.Count > 0)
 			{
 
 				for (int y = 1; y <= r; y++)
@@ -217,6 +216,7 @@ namespace Lanrinix.ExcelConnector.OO
 				try
 				{
 					range = DynamicLink.Invoke(workSheet, "getCellRangeByName", BindingFlags.InvokeMethod, name);
+					cell = new Cell(workSheet, (int)Top, (int)Left);
 					return this;
 				}
 				catch
@@ -245,8 +245,9 @@ namespace Lanrinix.ExcelConnector.OO
 			get
 			{
 
-				// Both arguments must already point at single cells through the integer indexer,
-				// since their Cell holds the corners. The stored cell becomes the first corner.
+				// Both arguments must already point at single cells through the integer or name
+				// indexer, since their Cell holds the corners. The stored cell becomes the first
+				// corner.
 				cell = ((Range)cell1).cell;
 				range = DynamicLink.Invoke(
 					workSheet,
@@ -436,7 +437,7 @@ namespace Lanrinix.ExcelConnector.OO
 		{
 			set
 			{
-				// Depends on cell having been set by the integer indexer or the cell-pair indexer;
+				// Depends on cell having been set by the integer, name or cell-pair indexer;
 				// otherwise cell is null.
 				cell.FormulaR1C1 = value;
 			}
@@ -663,8 +664,8 @@ namespace Lanrinix.ExcelConnector.OO
 		{
 			get
 			{
-				// The new Range is offset by this cell's one-based row and column, so its indexer
-				// (1,1) lands one row and one column past this cell.
+				// The new Range is offset by this cell's zero-based row and column, so its indexer
+				// (1,1) lands on this cell.
 				return new Range(workSheet, parent, cell.Row, cell.Col);
 			}
 		}

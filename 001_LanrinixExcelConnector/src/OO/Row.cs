@@ -114,8 +114,9 @@ namespace Lanrinix.ExcelConnector.OO
 
         public void ClearContents()
         {
-            // Clears only columns 1 to 256 of the first row of the block by writing empty strings.
-            for (int i = 1; i <= 256; i++) Parent.ParentWorkSheet.Range[Index + 1, (int)i].Value = "";
+            // Clears columns 1 to 256 of every row of the block by writing empty strings.
+            for (int r = Index; r <= index2; r++)
+                for (int i = 1; i <= 256; i++) Parent.ParentWorkSheet.Range[r + 1, (int)i].Value = "";
         }
 
         public string NumberFormat

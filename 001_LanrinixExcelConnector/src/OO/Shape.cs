@@ -63,9 +63,9 @@ namespace Lanrinix.ExcelConnector.OO
     {
         public static int Item(int Index)
         {
-            // Index wraps modulo 56 into 57 entries, so the last is never reached; a negative
-            // index throws. Example: 1 and 57 give the same entry.
-            int retVal = item[Index % 56];
+            // Index wraps modulo the 57 entries, so 1 to 56 reach their own; a negative index
+            // throws. Example: 1 and 58 give the same entry.
+            int retVal = item[Index % item.Length];
             byte[] col = BitConverter.GetBytes(retVal);
             byte fst = col[0];
             // Swaps the lowest and third bytes. Example: 255 becomes 16711680.

@@ -121,12 +121,14 @@ namespace Lanrinix.ExcelConnector.OO
 		}
 
 		/// <summary>
-		/// Also run from the finalizer, so the Desktop reference may be released twice.
+		/// Also run from the finalizer; the Desktop reference is released once, and not at all
+		/// when the constructor failed.
 		/// </summary>
 		public void Dispose()
 		{
-			if(Marshal.IsComObject(excelApplication))
+			if(excelApplication!=null && Marshal.IsComObject(excelApplication))
 				Marshal.ReleaseComObject(excelApplication);
+			excelApplication=null;
 			GC.GetTotalMemory(true);
 			GC.Collect(0);
 		}

@@ -194,8 +194,8 @@ namespace Lanrinix.ExcelConnector.OO
 		private bool SelectUsedRange()
 		{
 			string address=this.GetUsedRange;
-			// "A1:A1" is taken as an empty sheet, so nothing is selected and false is returned.
-			if(address!="A1:A1")
+			// "A1:A1" with an empty A1 is an empty sheet, so nothing is selected and false is returned.
+			if(address!="A1:A1" || !"".Equals(this.Range[1,1].Value))
 			{
 				DynamicLink.DispatchHelper(Parent.Parent.Object, ".uno:GoToCell", new object[]{DynamicLink.AddPropertyValues("ToPoint", address)});
 				return true;
@@ -213,18 +213,25 @@ namespace Lanrinix.ExcelConnector.OO
 
 			if(this.SelectUsedRange())
 			{
-				// GetTempFileName creates the file at path; only that file is deleted, not the
-				// .htm export.
+				// GetTempFileName creates the file at path; it and the .htm export are deleted
+				// afterward, also when the export or InsertFile throws.
 				string path=System.IO.Path.GetTempFileName();
 				string file=path+".htm";
 
-				DynamicLink.DispatchHelper(Parent.Parent.Object, ".uno:SaveAs", new object[]{
-					DynamicLink.AddPropertyValues("URL", DynamicLink.PathConverter(file)), 
-					DynamicLink.AddPropertyValues("FilterName", "HTML (StarCalc)"), 
-					DynamicLink.AddPropertyValues("SelectionOnly", true)});
+				try
+				{
+					DynamicLink.DispatchHelper(Parent.Parent.Object, ".uno:SaveAs", new object[]{
+						DynamicLink.AddPropertyValues("URL", DynamicLink.PathConverter(file)), 
+						DynamicLink.AddPropertyValues("FilterName", "HTML (StarCalc)"), 
+						DynamicLink.AddPropertyValues("SelectionOnly", true)});
 
-				DynamicLink.Invoke(Doc, "InsertFile", System.Reflection.BindingFlags.InvokeMethod, new object[] {file});
-				System.IO.File.Delete(path);
+					DynamicLink.Invoke(Doc, "InsertFile", System.Reflection.BindingFlags.InvokeMethod, new object[] {file});
+				}
+				finally
+				{
+					System.IO.File.Delete(path);
+					System.IO.File.Delete(file);
+				}
 				return true;
 			}
 			else
