@@ -136,7 +136,7 @@ namespace Lanrinix.DynamicLinker
         }
 
         /// <summary>
-        /// Запуск Сервис Менеджера для того, чтобы можно было мирисыватья со свойствами
+        /// Запуск Сервис Менеджера для того, чтобы можно было работать со свойствами
         /// </summary>
         public static object ServiceManager
         {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Lanrinix.ExcelConnector.MSO
 {
     /// <summary>
-    /// Represents an norvoza for MSO format files that can be instantiated 
+    /// Represents an entry point for MSO format files that can be instantiated 
     /// from the namespace (can be instantiated from the com)..
     /// </summary>
     [ClassInterface(ClassInterfaceType.None)]
@@ -24,7 +24,7 @@ namespace Lanrinix.ExcelConnector.MSO
     }
 
     /// <summary>
-    /// Represents an norvoza for MSO format files that can be instantiated 
+    /// Represents an entry point for MSO format files that can be instantiated 
     /// from the namespace (can be instantiated from the com)..
     /// </summary>
     [ProgId("Lanrinix_ExcelConnector_MSO_ActiveApp")]

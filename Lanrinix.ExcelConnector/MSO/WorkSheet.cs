@@ -115,13 +115,13 @@ namespace Lanrinix.ExcelConnector.MSO
         }
 
         //使用过的区域
-        private string GetUsedRange
+        private string UsedRangeAddress
         {
             get
             {
                 object ur = DynamicLink.Invoke(Object, "UsedRange", BindingFlags.GetProperty, null);
-                string ausedRange = DynamicLink.Invoke(ur, "Address", BindingFlags.GetProperty, null).ToString();
-                return ausedRange;
+                string usedRange = DynamicLink.Invoke(ur, "Address", BindingFlags.GetProperty, null).ToString();
+                return usedRange;
             }
         }
 
@@ -129,28 +129,28 @@ namespace Lanrinix.ExcelConnector.MSO
         public bool SaveToWord(object Doc)
         {
             // Returns false when the used range is exactly A1 and A1 is empty.
-            string ausedRange = GetUsedRange;
-            if (ausedRange != "$A$1" || Range[1, 1].Value != null)
+            string usedRange = UsedRangeAddress;
+            if (usedRange != "$A$1" || Range[1, 1].Value != null)
             {
                 // GetTempFileName creates an empty file, so both it and the .htm file derived from
                 // it are deleted afterward, also when Publish or InsertFile throws.
-                string file1 = System.IO.Path.GetTempFileName();
-                string file = file1 + ".htm";
+                string tempFile = System.IO.Path.GetTempFileName();
+                string file = tempFile + ".htm";
                 try
                 {
-                    object PubObj = DynamicLink.Invoke(workBook.Object, "PublishObjects", BindingFlags.GetProperty, null);
+                    object publishObjects = DynamicLink.Invoke(workBook.Object, "PublishObjects", BindingFlags.GetProperty, null);
                     // The value 4 selects the publish source type for a range, with the used-range
                     // address as the source and 0 as the HTML type.
-                    object Obj = DynamicLink.Invoke(PubObj, "Add", BindingFlags.InvokeMethod, 4,
-                        (object)(file), (object)Name, ausedRange, 0);
-                    DynamicLink.Invoke(Obj, "Publish", BindingFlags.InvokeMethod, true);
+                    object publishObject = DynamicLink.Invoke(publishObjects, "Add", BindingFlags.InvokeMethod, 4,
+                        (object)(file), (object)Name, usedRange, 0);
+                    DynamicLink.Invoke(publishObject, "Publish", BindingFlags.InvokeMethod, true);
                     // Doc must be a Word document or selection object exposing InsertFile.
                     DynamicLink.Invoke(Doc, "InsertFile", BindingFlags.InvokeMethod, file);
                 }
                 finally
                 {
                     File.Delete(file);
-                    File.Delete(file1);
+                    File.Delete(tempFile);
                 }
                 return true;
             }
@@ -163,7 +163,7 @@ namespace Lanrinix.ExcelConnector.MSO
             get
             {
                 // Resolves the used range's address string back into a Range through the indexer.
-                return Range[GetUsedRange];
+                return Range[UsedRangeAddress];
             }
         }
 

@@ -71,14 +71,14 @@ namespace Lanrinix.ExcelConnector.OO
 		/// </summary>
 		public void Copy(IColumn column)
 		{
-			object workSheet=this.Parent.ParentWS.Object;
+			object workSheet=this.Parent.ParentWorkSheet.Object;
 			object rows=DynamicLink.Invoke(workSheet,"getRows",System.Reflection.BindingFlags.InvokeMethod,null);
 			int count=(int)DynamicLink.Invoke(rows,"Count",System.Reflection.BindingFlags.GetProperty,null);
 			object fromRange=DynamicLink.Invoke(workSheet,"getCellRangeByPosition",System.Reflection.BindingFlags.InvokeMethod,new object[]{Index,0,Index,count-1});
-			object rangeAddress1=DynamicLink.Invoke(fromRange,"getRangeAddress",System.Reflection.BindingFlags.InvokeMethod,null);
-			object sellFrom=DynamicLink.Invoke(workSheet,"getCellByPosition",System.Reflection.BindingFlags.InvokeMethod,new object[]{(column as Column).Index,0});
-			object cellAddress=DynamicLink.Invoke(sellFrom,"getCellAddress",System.Reflection.BindingFlags.InvokeMethod,null);
-			DynamicLink.Invoke(workSheet,"copyRange",System.Reflection.BindingFlags.InvokeMethod,new object[]{cellAddress,rangeAddress1});
+			object rangeAddress=DynamicLink.Invoke(fromRange,"getRangeAddress",System.Reflection.BindingFlags.InvokeMethod,null);
+			object toCell=DynamicLink.Invoke(workSheet,"getCellByPosition",System.Reflection.BindingFlags.InvokeMethod,new object[]{(column as Column).Index,0});
+			object cellAddress=DynamicLink.Invoke(toCell,"getCellAddress",System.Reflection.BindingFlags.InvokeMethod,null);
+			DynamicLink.Invoke(workSheet,"copyRange",System.Reflection.BindingFlags.InvokeMethod,new object[]{cellAddress,rangeAddress});
 		}
 	}
 }

@@ -30,7 +30,7 @@ namespace Lanrinix.ExcelConnector.OO
             this.workSheet = workSheet;
             this.parentWorkSheet = parentWorkSheet;
         }
-        public WorkSheet ParentWS
+        public WorkSheet ParentWorkSheet
         {
             get { return parentWorkSheet; }
         }

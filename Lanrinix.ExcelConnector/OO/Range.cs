@@ -100,8 +100,8 @@ namespace Lanrinix.ExcelConnector.OO
 			uint l = Left;
 			int c = Columns.Count;
 			int r = Rows.Count;
-			IList IDataArray = (IList)dataarray;
-			if (IDataArray.Count > 0)
+			IList dataRows = (IList)dataarray;
+			if (dataRows.Count > 0)
 			{
 
 				for (int y = 1; y <= r; y++)
@@ -112,7 +112,7 @@ namespace Lanrinix.ExcelConnector.OO
 						{
 							// Any out-of-bounds index or failed cast is swallowed so one bad cell
 							// does not stop the fill.
-							if (((object[,])value)[y, x] != null) ((IList)IDataArray[y - 1])[x - 1] = ((object[,])value)[y, x];
+							if (((object[,])value)[y, x] != null) ((IList)dataRows[y - 1])[x - 1] = ((object[,])value)[y, x];
 						}
 						catch
 						{

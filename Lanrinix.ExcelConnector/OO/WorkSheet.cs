@@ -173,7 +173,7 @@ namespace Lanrinix.ExcelConnector.OO
 		/// <summary>
 		/// UNO positions are 0-based, so one is added to give an A1-style address such as "A1:C5".
 		/// </summary>
-		private string GetUsedRange
+		private string UsedRangeAddress
 		{
 			get
 			{
@@ -193,7 +193,7 @@ namespace Lanrinix.ExcelConnector.OO
 
 		private bool SelectUsedRange()
 		{
-			string address=this.GetUsedRange;
+			string address=this.UsedRangeAddress;
 			// "A1:A1" with an empty A1 is an empty sheet, so nothing is selected and false is returned.
 			if(address!="A1:A1" || !"".Equals(this.Range[1,1].Value))
 			{
@@ -242,7 +242,7 @@ namespace Lanrinix.ExcelConnector.OO
 		{
 			get
 			{
-				return this.Range [this.GetUsedRange];
+				return this.Range [this.UsedRangeAddress];
 			}
 		}
 	}

@@ -66,18 +66,18 @@ namespace Lanrinix.ExcelConnector.OO
 
 		public IWorkSheet Add(object after, IWorkSheet workSheet)
 		{
-			int af = Find(workSheet);
-			// Inserts right after the found sheet. The result is read at af + 2 because the
+			int position = Find(workSheet);
+			// Inserts right after the found sheet. The result is read at position + 2 because the
 			// indexer is one-based.
-			Add(af + 1);
-			return this[af + 2];
+			Add(position + 1);
+			return this[position + 2];
 		}
 
 		public IWorkSheet Add(IWorkSheet workSheet)
 		{
-			int af = Find(workSheet);
-			Add(af);
-			return this[af + 1];
+			int position = Find(workSheet);
+			Add(position);
+			return this[position + 1];
 		}
 
 		public IWorkSheet this[int index]
