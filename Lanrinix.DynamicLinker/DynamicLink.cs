@@ -208,10 +208,7 @@ namespace Lanrinix.DynamicLinker
             object field = Invoke(enumeration, "getField", BindingFlags.InvokeMethod, new object[] { fieldName });
 
             // fields contain the enumeration itself
-            object o = Invoke(field, "get", BindingFlags.InvokeMethod, new object[] { Missing.Value });
-
-            //contails Enumeration value
-			return o;
+            return Invoke(field, "get", BindingFlags.InvokeMethod, new object[] { Missing.Value });
         }
 		
 		/// <summary>

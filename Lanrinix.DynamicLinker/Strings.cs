@@ -169,8 +169,7 @@ namespace Lanrinix.DynamicLinker
             // For example, "SUM(A1)" with 1 gives "SUM(A1".
             char[] trim = new char[formula.Length - count];
             formula.CopyTo(0, trim, 0, formula.Length - count);
-            formula = new String(trim);
-            return formula;
+            return new String(trim);
         }
 
         /// <summary>
@@ -185,8 +184,7 @@ namespace Lanrinix.DynamicLinker
             // "SUM".
             char[] trim = new char[formula.Length - index];
             formula.CopyTo(index, trim, 0, formula.Length - index);
-            formula = new String(trim);
-            return formula;
+            return new String(trim);
         }
 
         /// <summary>
@@ -200,8 +198,7 @@ namespace Lanrinix.DynamicLinker
             // The result keeps the first index characters, so index must not exceed the length.
             char[] trim = new char[index];
             formula.CopyTo(0, trim, 0, index);
-            formula = new String(trim);
-            return formula;
+            return new String(trim);
         }
 
         /// <summary>

@@ -470,43 +470,42 @@ namespace Lanrinix.ExcelConnector
             curCol++;
             int zero = Convert.ToInt32('0');
             int nine = Convert.ToInt32('9');
-            string R1C1_1 = R1C1;
             for (int i = 0; i < R1C1.Length; )
             {
                 // Characters are copied through unchanged unless they are an 'R' that lies outside
                 // a function name. An 'R' next to a letter other than a following 'C' belongs to a
                 // name, such as YEAR, ROW or TRUE.
-                if (R1C1_1[i] != 'R' || IsFormula(R1C1_1,i) || (i > 0 && char.IsLetter(R1C1_1[i - 1]))
-                    || (i + 1 < R1C1.Length && char.IsLetter(R1C1_1[i + 1]) && R1C1_1[i + 1] != 'C'))
+                if (R1C1[i] != 'R' || IsFormula(R1C1,i) || (i > 0 && char.IsLetter(R1C1[i - 1]))
+                    || (i + 1 < R1C1.Length && char.IsLetter(R1C1[i + 1]) && R1C1[i + 1] != 'C'))
                 {
-                    sb.Append(R1C1_1[i++]);
+                    sb.Append(R1C1[i++]);
                     continue;
                 }
                 rowStr.Length = 0;
                 colStr.Length = 0;
                 // Row part runs from the 'R' up to the next 'C'. If no 'C' follows, the rest is
                 // no reference and is copied through unchanged.
-                while ((i < R1C1.Length) && (R1C1_1[i] != 'C'))
-                    rowStr.Append(R1C1_1[i++]);
+                while ((i < R1C1.Length) && (R1C1[i] != 'C'))
+                    rowStr.Append(R1C1[i++]);
                 if (i == R1C1.Length)
                 {
                     sb.Append(rowStr);
                     break;
                 }
-                colStr.Append(R1C1_1[i++]);
+                colStr.Append(R1C1[i++]);
                 // Column part takes brackets, minus signs and digits. It stops right after ']', so
                 // "C[1]2" keeps only "C[1]".
                 while ( i < R1C1.Length && 
-                    (R1C1_1[i] == '[' || 
-                    R1C1_1[i] == ']' || 
-                    R1C1_1[i] == '-' ||
-                    (Convert.ToInt32(R1C1_1[i]) >= zero && 
-                    Convert.ToInt32(R1C1_1[i]) <= nine)
+                    (R1C1[i] == '[' || 
+                    R1C1[i] == ']' || 
+                    R1C1[i] == '-' ||
+                    (Convert.ToInt32(R1C1[i]) >= zero && 
+                    Convert.ToInt32(R1C1[i]) <= nine)
                     )
                 )
                 {
-                    colStr.Append(R1C1_1[i]);
-                    if (R1C1_1[i]==']')
+                    colStr.Append(R1C1[i]);
+                    if (R1C1[i]==']')
                     {
                         i++;
                         break;

@@ -23,7 +23,7 @@ namespace Lanrinix.ExcelConnector.MSO
             {
                 // The index goes straight to the Rows property, so it follows the host's one-based
                 // numbering or accepts an address such as "3:5".
-                return new Row(DynamicLink.Invoke(this.Object, "Rows", BindingFlags.GetProperty | BindingFlags.GetProperty, index));
+                return new Row(DynamicLink.Invoke(this.Object, "Rows", BindingFlags.GetProperty, index));
             }
         }
 
@@ -31,7 +31,7 @@ namespace Lanrinix.ExcelConnector.MSO
         {
             get
             {
-                return new Row(DynamicLink.Invoke(this.Object, "Rows", BindingFlags.GetProperty | BindingFlags.GetProperty, index));
+                return new Row(DynamicLink.Invoke(this.Object, "Rows", BindingFlags.GetProperty, index));
             }
         }
         #region IRows Members

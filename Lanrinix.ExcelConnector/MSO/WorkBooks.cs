@@ -21,9 +21,7 @@ namespace Lanrinix.ExcelConnector.MSO
         {
             // template is passed straight to Excel's Add, which opens a new workbook based on that
             // file.
-            object o = DynamicLink.Invoke(Object, "Add", BindingFlags.InvokeMethod, template);
-            WorkBook wb = new WorkBook(o, parent);
-            return wb;
+            return new WorkBook(DynamicLink.Invoke(Object, "Add", BindingFlags.InvokeMethod, template), parent);
         }
 
         public Interfaces.IWorkBook Add()

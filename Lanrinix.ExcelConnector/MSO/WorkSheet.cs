@@ -54,8 +54,7 @@ namespace Lanrinix.ExcelConnector.MSO
             get
             {
                 // Excel returns no next sheet after the last one, so the wrapper may hold null.
-                WorkSheet ws = new WorkSheet(DynamicLink.Invoke(Object, "Next", BindingFlags.GetProperty, null),workBook);
-                return ws;
+                return new WorkSheet(DynamicLink.Invoke(Object, "Next", BindingFlags.GetProperty, null),workBook);
             }
         }
 
@@ -119,9 +118,8 @@ namespace Lanrinix.ExcelConnector.MSO
         {
             get
             {
-                object ur = DynamicLink.Invoke(Object, "UsedRange", BindingFlags.GetProperty, null);
-                string usedRange = DynamicLink.Invoke(ur, "Address", BindingFlags.GetProperty, null).ToString();
-                return usedRange;
+                object usedRange = DynamicLink.Invoke(Object, "UsedRange", BindingFlags.GetProperty, null);
+                return DynamicLink.Invoke(usedRange, "Address", BindingFlags.GetProperty, null).ToString();
             }
         }
 
@@ -142,7 +140,7 @@ namespace Lanrinix.ExcelConnector.MSO
                     // The value 4 selects the publish source type for a range, with the used-range
                     // address as the source and 0 as the HTML type.
                     object publishObject = DynamicLink.Invoke(publishObjects, "Add", BindingFlags.InvokeMethod, 4,
-                        (object)(file), (object)Name, usedRange, 0);
+                        file, Name, usedRange, 0);
                     DynamicLink.Invoke(publishObject, "Publish", BindingFlags.InvokeMethod, true);
                     // Doc must be a Word document or selection object exposing InsertFile.
                     DynamicLink.Invoke(Doc, "InsertFile", BindingFlags.InvokeMethod, file);

@@ -89,9 +89,8 @@ namespace Lanrinix.ExcelConnector.OO
         {
             get
             {
-                object ret = DynamicLink.Invoke(columns, "getCount", BindingFlags.InvokeMethod);
                 // Unboxes directly; a non-int result throws.
-                return (int)ret;
+                return (int)DynamicLink.Invoke(columns, "getCount", BindingFlags.InvokeMethod);
             }
         }
         #endregion

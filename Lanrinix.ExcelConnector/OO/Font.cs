@@ -102,7 +102,7 @@ namespace Lanrinix.ExcelConnector.OO
                     // charUnderline is a 16-bit value. Only 1 (single) counts as underlined, so
                     // double or other styles read as false.
                     Int16 underline = (Int16)DynamicLink.Invoke(Object, "charUnderline", BindingFlags.GetProperty, null);
-                    if (underline == (Int16)1) return true; else return false;
+                    if (underline == 1) return true; else return false;
                 }
                 else
                 {
@@ -114,7 +114,7 @@ namespace Lanrinix.ExcelConnector.OO
                 if (Object != null)
                 {
                     Int16 underline;
-                    if (value) underline = (Int16)1; else underline = (Int16)0;
+                    if (value) underline = 1; else underline = 0;
                     DynamicLink.Invoke(Object, "charUnderline", BindingFlags.SetProperty, underline);
                 }
                 else

@@ -464,9 +464,9 @@ namespace Lanrinix.ExcelConnector.OO
 					workSheet,
 					"getCellRangeByPosition",
 					BindingFlags.InvokeMethod,
-					((Column)cell1).Index,
+					cell1.Index,
 					0,
-					((Column)cell2).Index,
+					cell2.Index,
 					65535
 					);
 
@@ -484,9 +484,9 @@ namespace Lanrinix.ExcelConnector.OO
 					"getCellRangeByPosition",
 					BindingFlags.InvokeMethod,
 					0,
-					((Row)cell1).Index,
+					cell1.Index,
 					255,
-					((Row)cell2).Index
+					cell2.Index
 					);
 
 				return this;
@@ -514,7 +514,7 @@ namespace Lanrinix.ExcelConnector.OO
 				else if (arg1 is Row && arg2 is Row)
 					return this[(Row)arg1, (Row)arg2];
 				else if (arg1 is Range && arg2 is Range)
-					return this[(IRange)(Range)arg1, (IRange)(Range)arg2];
+					return this[(IRange)arg1, (IRange)arg2];
 
 				return null;
 			}

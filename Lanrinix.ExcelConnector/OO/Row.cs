@@ -116,7 +116,7 @@ namespace Lanrinix.ExcelConnector.OO
         {
             // Clears columns 1 to 256 of every row of the block by writing empty strings.
             for (int r = Index; r <= index2; r++)
-                for (int i = 1; i <= 256; i++) Parent.ParentWorkSheet.Range[r + 1, (int)i].Value = "";
+                for (int i = 1; i <= 256; i++) Parent.ParentWorkSheet.Range[r + 1, i].Value = "";
         }
 
         public string NumberFormat

@@ -98,8 +98,7 @@ namespace Lanrinix.ExcelConnector.OO
         public int Count
         {
             get {
-                object count = DynamicLink.Invoke(rows, "getCount", BindingFlags.InvokeMethod, null);
-                return (int)count;
+                return (int)DynamicLink.Invoke(rows, "getCount", BindingFlags.InvokeMethod, null);
             }
         }
 

@@ -72,8 +72,7 @@ namespace Lanrinix.ExcelConnector.OO
             col[0] = col[2];
             col[2] = fst;
 
-            int val = BitConverter.ToInt32(col, 0);
-            return val;
+            return BitConverter.ToInt32(col, 0);
         }
 
         static int[] item = new int[] {
