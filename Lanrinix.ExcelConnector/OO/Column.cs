@@ -58,11 +58,11 @@ namespace Lanrinix.ExcelConnector.OO
 		{
 			get 
 			{ 
-				return Convert.ToDouble(DynamicLink.Invoke(column,"width",System.Reflection.BindingFlags.GetProperty,null))/1000/0.1864; 
+				return Convert.ToDouble(DynamicLink.Invoke(column,"width",System.Reflection.BindingFlags.GetProperty,null))/1000/Consts.CoefCol; 
 			}
 			set
 			{
-				DynamicLink.Invoke(column,"width",System.Reflection.BindingFlags.SetProperty,new object[]{(int)(value*1000*0.1864)});
+				DynamicLink.Invoke(column,"width",System.Reflection.BindingFlags.SetProperty,new object[]{(int)(value*1000*Consts.CoefCol)});
 			}
 		}
 		

@@ -385,7 +385,7 @@ namespace Lanrinix.ExcelConnector.OO
 				object column = DynamicLink.Invoke(col, "getByIndex", BindingFlags.InvokeMethod, 0);
 				// Converts UNO width in 1/100 mm to the caller's width unit, and only the first
 				// column is read. For example, a width of 1864 gives 1864 / 1000 / 0.1864 = 10.
-				return Convert.ToDouble(DynamicLink.Invoke(column, "width", BindingFlags.GetProperty)) / 1000 / 0.1864;
+				return Convert.ToDouble(DynamicLink.Invoke(column, "width", BindingFlags.GetProperty)) / 1000 / CoefCol;
 			}
 			set
 			{
@@ -397,7 +397,7 @@ namespace Lanrinix.ExcelConnector.OO
 					column = DynamicLink.Invoke(col, "getByIndex", BindingFlags.InvokeMethod, i);
 					// Same factor in reverse: 10 becomes 1864, applied to every column in the
 					// range.
-					DynamicLink.Invoke(column, "width", BindingFlags.SetProperty, (int)(value * 1000 * 0.1864));
+					DynamicLink.Invoke(column, "width", BindingFlags.SetProperty, (int)(value * 1000 * CoefCol));
 				}
 			}
 		}
@@ -410,7 +410,7 @@ namespace Lanrinix.ExcelConnector.OO
 				object row = DynamicLink.Invoke(r, "getByIndex", BindingFlags.InvokeMethod, 0);
 				// Same scheme for rows with factor 0.0355. For example, a height of 355 gives 10,
 				// and setting 10 writes 355.
-				return Convert.ToDouble(DynamicLink.Invoke(row, "height", BindingFlags.GetProperty)) / 1000 / 0.0355;
+				return Convert.ToDouble(DynamicLink.Invoke(row, "height", BindingFlags.GetProperty)) / 1000 / CoefRow;
 			}
 			set
 			{
@@ -420,7 +420,7 @@ namespace Lanrinix.ExcelConnector.OO
 				{
 					object row;
 					row = DynamicLink.Invoke(r, "getByIndex", BindingFlags.InvokeMethod, i);
-					DynamicLink.Invoke(row, "height", BindingFlags.SetProperty, (int)(value * 1000 * 0.0355));
+					DynamicLink.Invoke(row, "height", BindingFlags.SetProperty, (int)(value * 1000 * CoefRow));
 				}
 			}
 		}

@@ -66,8 +66,8 @@ namespace Lanrinix.ExcelConnector.OO
         {
             // height is in 1/100 mm. Dividing by 1000 and by 0.0355 converts it to points, e.g.
             // 500 gives about 14.08 points. The setter reverses this and truncates to int.
-            get { return(Convert.ToDouble(DynamicLink.Invoke(row, "height", BindingFlags.GetProperty, null))/1000f/0.0355); }
-            set{DynamicLink.Invoke(row, "height", BindingFlags.SetProperty, (int)(value * 1000f * 0.0355));}
+            get { return(Convert.ToDouble(DynamicLink.Invoke(row, "height", BindingFlags.GetProperty, null))/1000f/Consts.CoefRow); }
+            set{DynamicLink.Invoke(row, "height", BindingFlags.SetProperty, (int)(value * 1000f * Consts.CoefRow));}
         }
 
         /// <summary>
