@@ -1,7 +1,6 @@
 namespace Lanrinix.ExcelConnector.OO
 {
 	using System;
-	using System.Collections;
 	using Lanrinix.DynamicLinker;
 
 	using Lanrinix.ExcelConnector.Interfaces;
